@@ -66,8 +66,8 @@ namespace Activation
                 {
                     Account_Activat objacc = new Account_Activat();
                     SqlLiteDataBase objsql = new SqlLiteDataBase();
-                    int SWScount = Convert.ToInt32(objsql.ExecuteScalar("SELECT CAST FROM SWS where COPID ='" + szOPID.Replace("'", "''") + "'"));
-                    int CAcount = Convert.ToInt32(objsql.ExecuteScalar("SELECT CAST FROM CACINF where COPID ='" + szOPID.Replace("'", "''") + "'"));
+                    int SWScount = Convert.ToInt32(objsql.ExecuteScalar("SELECT [CAST] FROM SWS where COPID ='" + szOPID.Replace("'", "''") + "'"));
+                    int CAcount = Convert.ToInt32(objsql.ExecuteScalar("SELECT [CAST] FROM CACINF where COPID ='" + szOPID.Replace("'", "''") + "'"));
                     // If both counts are zero, the process exits with code 0 before any update.
                     if (SWScount == 0 && CAcount == 0)
                     {
