@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Threading;
 using System.Windows;
 using ActKey;
@@ -13,7 +12,6 @@ namespace Activation
     public partial class App : Application
     {
         static Mutex mutex = null;
-        private AppDomain currentDomain = AppDomain.CurrentDomain;
         public static string szOPID = "";
         public static string szPID = "";
         public static string szcmd = string.Empty;
@@ -22,22 +20,18 @@ namespace Activation
         }
         protected override void OnStartup(StartupEventArgs e)
         {
-            char[] ch = {
-                '\\'
-            };
             try
             {
                 // The first argument is split on backslashes: "A\B\PTS" gives OPID "A", PID "B"
                 // and command "PTS". A missing argument or one with no backslash throws here, and
                 // the catch below shows the home page.
-                string[] strarr1 = e.Args[0].Split(ch);
-                int cnt = strarr1.Count();
-                szOPID = strarr1[0];
-                szPID = strarr1[1];
+                string[] szParts = e.Args[0].Split('\\');
+                szOPID = szParts[0];
+                szPID = szParts[1];
                 // A command is read only when there are exactly three parts. With four or more
                 // parts, szcmd stays empty and the database check runs.
-                if (cnt == 3)
-                    szcmd = strarr1[2];
+                if (szParts.Length == 3)
+                    szcmd = szParts[2];
                 Global.mainwindow = new MainWindow();
                 if (szcmd == "")
                 {
