@@ -56,11 +56,11 @@ namespace Activation
             {
                 WindowsName += " [Windows]";
             }
-            string str32 = "SOFTWARE\\CAT Business Solutions\\" + WindowsName + "\\0";
-            string str64 = "SOFTWARE\\WOW6432Node\\CAT Business Solutions\\" + WindowsName + "\\0";
+            string szKey = "SOFTWARE\\CAT Business Solutions\\" + WindowsName + "\\0";
+            string szWow6432Key = "SOFTWARE\\WOW6432Node\\CAT Business Solutions\\" + WindowsName + "\\0";
             try
             {
-                RegistryView rview = RegistryView.Default;
+                RegistryView rview;
                 // Opens the native registry view, so a 32-bit process on 64-bit Windows is not
                 // redirected. The explicit WOW6432Node path below covers the 32-bit location.
                 if (Environment.Is64BitOperatingSystem)
@@ -71,8 +71,7 @@ namespace Activation
                 {
                     rview = RegistryView.Registry32;
                 }
-                RegistryKey Parameters;
-                using (Parameters = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, rview).OpenSubKey(str32))
+                using (RegistryKey Parameters = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, rview).OpenSubKey(szKey))
                 {
                     if (Parameters != null)
                     {
@@ -85,11 +84,11 @@ namespace Activation
                     }
                     else
                     {
-                        using (RegistryKey Parameters1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, rview).OpenSubKey(str64))
+                        using (RegistryKey Wow6432Parameters = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, rview).OpenSubKey(szWow6432Key))
                         {
-                            if (Parameters1 != null)
+                            if (Wow6432Parameters != null)
                             {
-                                object BUYURL = Parameters1.GetValue("BUYURL");
+                                object BUYURL = Wow6432Parameters.GetValue("BUYURL");
                                 if (BUYURL != null)
                                     return BUYURL as string;
                                 return "https://www.nordenex.com/store";
@@ -100,7 +99,7 @@ namespace Activation
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return "https://www.nordenex.com/store";
             }
