@@ -167,7 +167,7 @@ namespace Activation
     /// </summary>
     public partial class LicensePage
     {
-        ActKey.Request_Response_Webservice req_res = new ActKey.Request_Response_Webservice();
+        Request_Response_Webservice req_res = new Request_Response_Webservice();
         public LicensePage()
         {
             InitializeComponent();
@@ -222,8 +222,8 @@ namespace Activation
                 // Keeps the loading page visible for at least one second before the blocking work
                 // below runs on the UI thread.
                 await Task.Delay(1000);
-                ActKey.SqlLiteDataBase db = new ActKey.SqlLiteDataBase();
-                string szrowcount = db.ExecuteScalar("SELECT  CAST(CSK2 AS VARCHAR(255)) AS CSK2 FROM CACINF where  COPID = '" + SqlText(App.szOPID) + "'");
+                SqlLiteDataBase db = new SqlLiteDataBase();
+                string szCACINFSK2 = db.ExecuteScalar("SELECT  CAST(CSK2 AS VARCHAR(255)) AS CSK2 FROM CACINF where  COPID = '" + SqlText(App.szOPID) + "'");
                 string szSoftSK2 = db.ExecuteScalar("SELECT  CAST(CSK2 AS VARCHAR(255)) AS CSK2 FROM SWS where  COPID = '" + SqlText(App.szOPID) + "'");
                 db.GetDataTable("select * from SWS where COPID = '" + SqlText(App.szOPID) + "'");
 
@@ -239,11 +239,10 @@ namespace Activation
 
                 var ser = JsonConvert.SerializeObject(new GetDetailsJson_CATAPPINFO<DYZO>(data));
                 string url = req_res.CATAPPUrl();
-                JsonStructures Details;
                 string szres = req_res.CallWebService(ser, url);
                 // A null or malformed reply makes Details or Details.DYZO null, and the check
                 // below then throws.
-                Details = JsonConvert.DeserializeObject<JsonStructures>(szres);
+                JsonStructures Details = JsonConvert.DeserializeObject<JsonStructures>(szres);
                 // NOD and VSK must both be non-empty and not "0". Any other answer resets the
                 // stored activation and reports failure.
                 if (Details.DYZO.NOD != "" && Details.DYZO.NOD != "0" && Details.DYZO.VSK != "" && Details.DYZO.VSK != "0")
@@ -256,19 +255,19 @@ namespace Activation
                         // fields from an earlier license remain.
                         GlobalClass.CACINFDbReset(App.szOPID);
 
-                        Dictionary<string, string> Details1 = new Dictionary<string, string>();
-                        Details1.Add("CSK2", Details.DYZO.SK2);
-                        Details1.Add("CNOD", Details.DYZO.NOD);
+                        Dictionary<string, string> values = new Dictionary<string, string>();
+                        values.Add("CSK2", Details.DYZO.SK2);
+                        values.Add("CNOD", Details.DYZO.NOD);
                         // CTAST is written as "1" only on this success path.
-                        Details1.Add("CTAST", "1");
-                        Details1.Add("CVSK", Details.DYZO.VSK);
+                        values.Add("CTAST", "1");
+                        values.Add("CVSK", Details.DYZO.VSK);
 
-                        db.Update("CACINF", Details1, "COPID='" + SqlText(App.szOPID) + "'");
+                        db.Update("CACINF", values, "COPID='" + SqlText(App.szOPID) + "'");
 
                         // The success page is shown before the link is opened and the main program
                         // is notified.
                         CallActSuccess();
-                        ActKey.Account_Activat obj = new Account_Activat();
+                        Account_Activat obj = new Account_Activat();
                         System.Diagnostics.Process.Start(obj.sendSuccessLink(App.szOPID, Details.DYZO.SK2));
                         SendMessageToexe obj_send = new SendMessageToexe();
                         // Notifying the main program runs on a background thread, so a slow
@@ -315,10 +314,8 @@ namespace Activation
         /// </summary>
         private void CallActFail()
         {
-            if (Global.licensepage != null)
-                Global.licensepage = null;
-            if (Global.loadingpage != null)
-                Global.loadingpage = null;
+            Global.licensepage = null;
+            Global.loadingpage = null;
             if (Global.actfailpage == null)
                 Global.actfailpage = new ActFailPage(false);
             Global.mainwindow.MainFrame.Content = Global.actfailpage;
@@ -328,10 +325,8 @@ namespace Activation
         /// </summary>
         private void CallActSuccess()
         {
-            if (Global.licensepage != null)
-                Global.licensepage = null;
-            if (Global.loadingpage != null)
-                Global.loadingpage = null;
+            Global.licensepage = null;
+            Global.loadingpage = null;
             if (Global.successpage == null)
                 Global.successpage = new SuccessPage1();
 
