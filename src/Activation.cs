@@ -134,25 +134,25 @@ namespace Activation
             Global.mainwindow.MainFrame.Content = Global.licensepage;
         }
 
-        private void BuyNow_Home_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void BuyNow_Home_MouseEnter(object sender, MouseEventArgs e)
         {
             string szImg = "pack://application:,,,/Image/button-hover.png";
             BuyNow_HomeImg.Source = new ImageSourceConverter().ConvertFromString(szImg) as ImageSource;
         }
 
-        private void BuyNow_Home_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void BuyNow_Home_MouseLeave(object sender, MouseEventArgs e)
         {
             string szImg = "pack://application:,,,/Image/button-normal.png";
             BuyNow_HomeImg.Source = new ImageSourceConverter().ConvertFromString(szImg) as ImageSource;
         }
 
-        private void EnterLic_Home_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void EnterLic_Home_MouseEnter(object sender, MouseEventArgs e)
         {
             string szImg = "pack://application:,,,/Image/button-hover.png";
             EnterLic_HomeImg.Source = new ImageSourceConverter().ConvertFromString(szImg) as ImageSource;
         }
 
-        private void EnterLic_Home_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void EnterLic_Home_MouseLeave(object sender, MouseEventArgs e)
         {
             string szImg = "pack://application:,,,/Image/button-normal.png";
             EnterLic_HomeImg.Source = new ImageSourceConverter().ConvertFromString(szImg) as ImageSource;
